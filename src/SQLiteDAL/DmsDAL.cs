@@ -16,6 +16,8 @@ namespace DMS.SQLiteDAL
     {
         private const string Now = "datetime('now','localtime')";
         private const string LinkPair = " WHERE (FileID1=@a AND FileID2=@b) OR (FileID1=@b AND FileID2=@a)";
+        private const string NoteQuery = "SELECT * FROM DMS_Note WHERE NoteBookID=@id ORDER BY ID";
+        private const string PlanListQuery = "SELECT * FROM DMS_PlanList WHERE PlanID=@id ORDER BY ID";
         private readonly string conn;
 
         public DmsDAL(string conn)
@@ -309,18 +311,17 @@ namespace DMS.SQLiteDAL
 
         public int dms_delNoteBook(int ID)
         {
-            Execute("DELETE FROM DMS_Note WHERE NoteBookID=@id", P("@id", ID));
-            return Execute("DELETE FROM DMS_NoteBook WHERE ID=@id", P("@id", ID));
+            return DeleteWith("DMS_NoteBook", "DMS_Note WHERE NoteBookID", ID);
         }
 
         public List<DMS_NoteList> SelectNote(int NoteBookID)
         {
-            return List<DMS_NoteList>("SELECT * FROM DMS_Note WHERE NoteBookID=@id ORDER BY ID", P("@id", NoteBookID));
+            return List<DMS_NoteList>(NoteQuery, P("@id", NoteBookID));
         }
 
         public DataTable SelectNoteTable(int NoteBookID)
         {
-            return Table("SELECT * FROM DMS_Note WHERE NoteBookID=@id ORDER BY ID", P("@id", NoteBookID));
+            return Table(NoteQuery, P("@id", NoteBookID));
         }
 
         public int dms_AddNote(DMS_NoteList notelist)
@@ -368,18 +369,17 @@ namespace DMS.SQLiteDAL
 
         public int dms_delPlan(int ID)
         {
-            Execute("DELETE FROM DMS_PlanList WHERE PlanID=@id", P("@id", ID));
-            return Execute("DELETE FROM DMS_Plan WHERE ID=@id", P("@id", ID));
+            return DeleteWith("DMS_Plan", "DMS_PlanList WHERE PlanID", ID);
         }
 
         public List<DMS_PlanList> SelectPlanList(int PlanID)
         {
-            return List<DMS_PlanList>("SELECT * FROM DMS_PlanList WHERE PlanID=@id ORDER BY ID", P("@id", PlanID));
+            return List<DMS_PlanList>(PlanListQuery, P("@id", PlanID));
         }
 
         public DataTable SelectPlanListTable(int PlanID)
         {
-            return Table("SELECT * FROM DMS_PlanList WHERE PlanID=@id ORDER BY ID", P("@id", PlanID));
+            return Table(PlanListQuery, P("@id", PlanID));
         }
 
         public DataTable SelectWaitPlanListTable()
@@ -422,6 +422,13 @@ namespace DMS.SQLiteDAL
         {
             return changetype == 2 ? Update(table, nameColumn, name, id)
                 : changetype == 4 ? Update(table, "Remarks", remarks, id) : 0;
+        }
+
+        // Deletes the row and the rows that belong to it, returns the rows deleted of the table.
+        private int DeleteWith(string table, string children, int id)
+        {
+            Execute("DELETE FROM " + children + "=@id", P("@id", id));
+            return Execute("DELETE FROM " + table + " WHERE ID=@id", P("@id", id));
         }
 
         // t: the row @id of a tree table and every row below it.
