@@ -311,7 +311,7 @@ namespace DMS.SQLiteDAL
 
         public int dms_delNoteBook(int ID)
         {
-            return DeleteWith("DMS_NoteBook", "DMS_Note WHERE NoteBookID", ID);
+            return DeleteWith("DMS_NoteBook", "DMS_Note", "NoteBookID", ID);
         }
 
         public List<DMS_NoteList> SelectNote(int NoteBookID)
@@ -369,7 +369,7 @@ namespace DMS.SQLiteDAL
 
         public int dms_delPlan(int ID)
         {
-            return DeleteWith("DMS_Plan", "DMS_PlanList WHERE PlanID", ID);
+            return DeleteWith("DMS_Plan", "DMS_PlanList", "PlanID", ID);
         }
 
         public List<DMS_PlanList> SelectPlanList(int PlanID)
@@ -425,9 +425,9 @@ namespace DMS.SQLiteDAL
         }
 
         // Deletes the row and the rows that belong to it, returns the rows deleted of the table.
-        private int DeleteWith(string table, string children, int id)
+        private int DeleteWith(string table, string childTable, string childKey, int id)
         {
-            Execute("DELETE FROM " + children + "=@id", P("@id", id));
+            Execute("DELETE FROM " + childTable + " WHERE " + childKey + "=@id", P("@id", id));
             return Execute("DELETE FROM " + table + " WHERE ID=@id", P("@id", id));
         }
 
