@@ -341,10 +341,6 @@ namespace DMS.Utility
             // the result.
             if ( dt != null && dt.Rows.Count > 0 )
             {
-                // Replaces the empty list created above with another empty one, so the result is
-                // the same either way.
-                lstUID = new List<string>( );
-
                 // One entry per row, in row order; duplicates are kept and a DBNull value becomes
                 // an empty string through ToString.
                 foreach ( DataRow row in dt.Rows )
